@@ -450,6 +450,135 @@ public partial class RMScript : RandomMap
       UtilsWA_ConditionalAttackLoop(177.0f, 4, 1, InfantryArmyB, archerArmy25, targetAreaListB, sourcePlayerListC, 81.0f, false);
    }
 
+   // Fills the terrain and animal tables, then draws the region and takes its animals.
+   void UtilsGT_PreInit()
+   {
+      terrainList["Greek Coast"] = new TerrainData("GreekCoast_GrassMix", "GreekCoast_Water", "GreekCoast_Cliff", "GreekCoast_Forest", "Tree_Olive", "GrassBlades");
+
+      animalList[TerrainPickerRegionType.Coast] = new AnimalCollective("Deer", "Wolf", "Boar", 3, 2);
+      animalList[TerrainPickerRegionType.Hills] = new AnimalCollective("Goat", "Lion", "Bear", 2, 1);
+
+      region = (TerrainPickerRegionType)RandomMap.RandInt(0, animalList.Count - 1);
+      AnimalCollective animals = animalList[region];
+      huntableType = animals.huntableType;
+      predatorType = animals.predatorType;
+      dangerousType = animals.dangerousType;
+      suggestedPredatorNum = animals.suggestedPredatorNum;
+      suggestedDangerousTypeNum = animals.suggestedDangerousTypeNum;
+   }
+
+   void GetTerrain(string name)
+   {
+      TerrainData terrain = terrainList[name];
+      baseMix = terrain.baseMix;
+      waterType = terrain.waterType;
+      cliffType = terrain.cliffType;
+      forestType = terrain.forestType;
+      stragglerTreeType = terrain.stragglerTreeType;
+      grassBladesType = terrain.grassBladesType;
+   }
+
+   // Sets the nugget stats for the player's tier, from the playerLevel variable.
+   void UtilsGT_Init()
+   {
+      int playerLevel = RandomMap.VariableGet("playerLevel", _gtStartingPlayerLevel);
+      playerLevel = Math.Clamp(playerLevel, _gtStartingPlayerLevel, _gtMaxPlayerLevel);
+      int tier = (playerLevel - _gtStartingPlayerLevel) / _gtLevelsPerTier;
+
+      RandomMap.CreateTrigger(_gtPlayerTier);
+      RandomMap.TriggerEffect_ModifyProtoUnit("Nugget", "Hitpoints", _gtNuggetHp[tier]);
+      RandomMap.TriggerEffect_ModifyProtoUnit("Nugget", "MeleeDPS", _gtNuggetMeleeDps[tier]);
+      RandomMap.TriggerEffect_ModifyProtoUnit("Nugget", "RangedDPS", _gtNuggetRangedDps[tier]);
+   }
+
+   void GenerateNuggets(string mapSize, Class playerClass, Class questTargetsClass, Class cliffClass, bool bWarnFailure)
+   {
+      int numNuggets = 8;
+      if (string.Compare(mapSize, "Small", true) == 0) {
+         numNuggets = 4;
+      }
+      if (string.Compare(mapSize, "Large", true) == 0) {
+         numNuggets = 16;
+      }
+
+      ObjectDef nugget = new ObjectDef("Nugget");
+      nugget.AddItem("Nugget", 1, 0.0f);
+      nugget.SetMinDistance(0.0f);
+      nugget.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
+      nugget.AddConstraint(new ClassDistanceConstraint("nugget vs player", playerClass, 40.0f));
+      nugget.AddConstraint(new ClassDistanceConstraint("nugget vs quest targets", questTargetsClass, 20.0f));
+      nugget.AddConstraint(new ClassDistanceConstraint("nugget vs cliff", cliffClass, 10.0f));
+      nugget.AddConstraint(new TypeDistanceConstraint("nugget vs nugget", "Nugget", 40.0f));
+      nugget.SetWarnFailure(bWarnFailure);
+      nugget.PlaceAtLoc(0, 0.5f, 0.5f, numNuggets);
+   }
+
+   public enum TerrainPickerRegionType { Coast, Hills }
+
+   public class TerrainData
+   {
+      public string baseMix, waterType, cliffType, forestType, stragglerTreeType, grassBladesType;
+
+      public TerrainData(string baseMix, string waterType, string cliffType, string forestType, string stragglerTreeType, string grassBladesType)
+      {
+         this.baseMix = baseMix;
+         this.waterType = waterType;
+         this.cliffType = cliffType;
+         this.forestType = forestType;
+         this.stragglerTreeType = stragglerTreeType;
+         this.grassBladesType = grassBladesType;
+      }
+   }
+
+   public class AnimalCollective
+   {
+      public string huntableType, predatorType, dangerousType;
+      public int suggestedPredatorNum, suggestedDangerousTypeNum;
+
+      public AnimalCollective(string huntableType, string predatorType, string dangerousType, int suggestedPredatorNum, int suggestedDangerousTypeNum)
+      {
+         this.huntableType = huntableType;
+         this.predatorType = predatorType;
+         this.dangerousType = dangerousType;
+         this.suggestedPredatorNum = suggestedPredatorNum;
+         this.suggestedDangerousTypeNum = suggestedDangerousTypeNum;
+      }
+   }
+
+   // An area of the region holding one herd of huntables; callers add constraints to MainArea
+   // before Place.
+   public class GenericHuntingArea
+   {
+      // Tiles of hunting ground a head of the herd.
+      const int tilesPerAnimal = 20;
+
+      public Area MainArea;
+      string huntableType;
+      int herdSize;
+
+      public GenericHuntingArea(TerrainPickerRegionType region, string huntableType, int herdSize)
+      {
+         this.huntableType = huntableType;
+         this.herdSize = herdSize;
+         MainArea = new Area(region.ToString());
+         float size = RandomMap.AreaTilesToFraction(herdSize * tilesPerAnimal);
+         MainArea.SetSize(size, size);
+      }
+
+      public void Place()
+      {
+         MainArea.Build();
+         ObjectDef herd = new ObjectDef("herd");
+         herd.AddItem(huntableType, herdSize, 4.0f);
+         herd.PlaceInArea(0, MainArea, 1);
+      }
+   }
+
+
+string baseMix, waterType, cliffType, forestType, stragglerTreeType, grassBladesType;
+string huntableType, predatorType, dangerousType;
+int suggestedPredatorNum, suggestedDangerousTypeNum;
+TerrainPickerRegionType region;
 
 public Dictionary<string, TerrainData> terrainList = new Dictionary<string, TerrainData>();
 // Tuple/ grouping to simplify setup of animals in a randomized situation
@@ -546,7 +675,6 @@ readonly int _gtMaxPlayerLevel = 40;
 // "camp", "group", ForceComplete ensures that the tests to determine if time to attack
 // or conditions are met to attack should be unique per strategy instance.
 int m_CurrentCampIndex = 1001;
-int m_CurrentGroupIndex = 1001;
 int m_CurrentForceCompleteIndex = 1;
 int m_CurrentObjectIndex = 1;
 int m_CurrentAreaIndex = 1;

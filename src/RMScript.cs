@@ -14,6 +14,7 @@ using System.Collections.Generic;
 // UtilsWA_SpawnPatrolLoop
 // UtilsWA_ConditionalSpawnPatrol
 // UtilsWA_ConditionalSpawnPatrolLoop
+// UtilsWA_ConditionalAttackLoop
 // #endregion
 
 public partial class RMScript : RandomMap
@@ -23,7 +24,9 @@ public partial class RMScript : RandomMap
     /// Bumped once per Core_SpawnGroup call and never reset here. It tags army names and triggers
     /// so each spawned group gets its own index.
     /// </summary>
-    private int m_CurrentGroupIndex;
+    private int m_CurrentGroupIndex = 1001;
+    // Set by the first UtilsAH_InitAttackManagement call, so the management trigger exists once.
+    private bool m_AttackManagementInitialized;
     #endregion
 
     #region Spawn Wave Function Remakes
@@ -302,6 +305,18 @@ public partial class RMScript : RandomMap
         return LastTrigger;
     }
 
+    public int UtilsWA_ConditionalAttackLoop(float nDelay, int nPlayer, int nTargetPlayer, List<UnitDataSet> UnitData, List<UnitDataSet> TargetUnitData, List<string> TargetLocList, List<string> SpawnLocList, float nWaveLoopInterval, bool bLoopArmyCheck)
+    {
+        // Each group deploys only once nTargetPlayer owns every unit count of TargetUnitData.
+        Action<int> ConditionalAction = (int DeployTriggerID) =>
+        {
+            SwitchToTrigger(DeployTriggerID);
+            foreach (UnitDataSet TargetUnit in TargetUnitData) { TriggerCondition_UnitCount(nTargetPlayer, TargetUnit.UnitType, TargetUnit.UnitCount); }
+        };
+
+        return UtilsWA_ConditionalSpawnWaveLoop(nDelay, nPlayer, UnitData, ConditionalAction, SpawnLocList, TargetLocList, nWaveLoopInterval, bLoopArmyCheck);
+    }
+
     #endregion
 
     #region Spawn Core
@@ -364,4 +379,109 @@ public partial class RMScript : RandomMap
         return delayCompleteTriggerID;
     }
     #endregion
+
+    #region Attack Helpers
+    void UtilsAH_InitAttackManagement()
+    {
+        if (m_AttackManagementInitialized) { return; }
+        m_AttackManagementInitialized = true;
+
+        CreateTrigger("AttackManagement");
+        TriggerEffect_SetPopulationCap(m_MaxPopAllowed);
+    }
+
+    string UtilsAH_ConvertAreaToTriggerString(string strAreaName)
+    {
+        return "Area:" + strAreaName;
+    }
+
+    // Deploys every UnitDataSet into the army at strLoc, from the current trigger.
+    void UtilsAH_DeployUnits(int nArmyID, int nPlayer, List<UnitDataSet> UnitData, string strLoc)
+    {
+        foreach (UnitDataSet Unit in UnitData) { TriggerEffect_ArmyDeploy(nPlayer, nArmyID, Unit.UnitType, Unit.UnitCount, Unit.UnitMaintainCount, strLoc); }
+    }
+
+    int UtilsAH_AddTrigger_DEPLOY2(int nArmyID, int nPlayer, List<UnitDataSet> UnitData, string strSpawnLoc, int nGroupIndex)
+    {
+        int DeployTriggerID = CreateTrigger("Deploy_" + nGroupIndex);
+        UtilsAH_DeployUnits(nArmyID, nPlayer, UnitData, strSpawnLoc);
+        return DeployTriggerID;
+    }
+
+    void UtilsAH_AddTrigger_DELAY(float nDelay, int nDeployID, int nGroupIndex)
+    {
+        SwitchToTrigger(nDeployID);
+        TriggerSetActive(false);
+
+        CreateTrigger("Delay_" + nGroupIndex);
+        TriggerCondition_Timer(nDelay);
+        TriggerEffect_ActivateTrigger(nDeployID);
+    }
+
+    void UtilsAH_AddTrigger_LOOP(float nInterval, int nDeployID, int nGroupIndex, int nArmyID, int nPlayer, bool bLoopArmyCheck)
+    {
+        int LoopTriggerID = CreateTrigger("Loop_" + nGroupIndex);
+        TriggerSetActive(false);
+        TriggerSetLoop(true);
+        TriggerCondition_Timer(nInterval);
+        if (bLoopArmyCheck) { TriggerCondition_ArmyDead(nArmyID); }
+        TriggerEffect_ActivateTrigger(nDeployID);
+
+        // Each deploy starts the loop again.
+        SwitchToTrigger(nDeployID);
+        TriggerEffect_ActivateTrigger(LoopTriggerID);
+    }
+
+    int UtilsAH_AddTrigger_MOVEMENT(int nArmyID, int nPlayer, List<string> TargetLocList, bool bPatrol, int nDeployID, int nGroupIndex, string strSpawnLoc, bool bTransport)
+    {
+        int MoveTriggerID = CreateTrigger("Move_" + nGroupIndex);
+        TriggerSetActive(false);
+
+        if (bPatrol)
+        {
+            List<string> PatrolRoute = new List<string>();
+            PatrolRoute.Add(strSpawnLoc);
+            PatrolRoute.AddRange(TargetLocList);
+            TriggerEffect_ArmyPatrol(nPlayer, nArmyID, PatrolRoute);
+        }
+        else
+        {
+            // A transport only carries its passengers, so it moves without attacking.
+            foreach (string TargetLoc in TargetLocList) { TriggerEffect_ArmyMove(nPlayer, nArmyID, TargetLoc, !bTransport); }
+        }
+
+        SwitchToTrigger(nDeployID);
+        TriggerEffect_ActivateTrigger(MoveTriggerID);
+        return MoveTriggerID;
+    }
+
+    void UtilsAH_AddTrigger_DROPOFF(int nTransportArmyID, int nDropArmyID, int nPlayer, List<UnitDataSet> DropOffUnitData, string strDropLoc, string strAttackLoc, int nMoveID, int nGroupIndex)
+    {
+        int DropOffTriggerID = CreateTrigger("DropOff_" + nGroupIndex);
+        TriggerSetActive(false);
+        TriggerCondition_ArmyAt(nTransportArmyID, strDropLoc);
+        UtilsAH_DeployUnits(nDropArmyID, nPlayer, DropOffUnitData, strDropLoc);
+        TriggerEffect_ArmyMove(nPlayer, nDropArmyID, strAttackLoc, true);
+
+        SwitchToTrigger(nMoveID);
+        TriggerEffect_ActivateTrigger(DropOffTriggerID);
+    }
+    #endregion
+}
+
+// One unit type of a spawned group: how many to deploy and how many to keep alive (0: none).
+public class UnitDataSet
+{
+    public string UnitType;
+    public int UnitCount;
+    public int UnitMaintainCount;
+
+    public UnitDataSet(string strUnitType, int nUnitCount) : this(strUnitType, nUnitCount, 0) { }
+
+    public UnitDataSet(string strUnitType, int nUnitCount, int nUnitMaintainCount)
+    {
+        UnitType = strUnitType;
+        UnitCount = nUnitCount;
+        UnitMaintainCount = nUnitMaintainCount;
+    }
 }
