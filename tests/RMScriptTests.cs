@@ -83,8 +83,10 @@ public class RMScriptTests
         GenerateMap("Standard", "20");
 
         Assert.Single(RandomMap.Log, line => Regex.IsMatch(line, @"^Trigger \d+ AttackManagement$"));
-        Assert.Equal(new List<string> { "67", "87", "127", "290", "310", "127", "157", "187", "117", "147", "177" }, Matching(@"^Trigger \d+: condition Timer (\d+)$").Where((value, index) => index % 2 == 0));
-        Assert.Equal(new List<string> { "75", "63", "51", "45", "40", "105", "93", "81", "105", "93", "81" }, Matching(@"^Trigger \d+: condition Timer (\d+)$").Where((value, index) => index % 2 == 1));
+        // Each group's Delay timer comes before its Loop timer.
+        List<string> Timers = Matching(@"^Trigger \d+: condition Timer (\d+)$");
+        Assert.Equal(new List<string> { "67", "87", "127", "290", "310", "127", "157", "187", "117", "147", "177" }, Timers.Where((value, index) => index % 2 == 0));
+        Assert.Equal(new List<string> { "75", "63", "51", "45", "40", "105", "93", "81", "105", "93", "81" }, Timers.Where((value, index) => index % 2 == 1));
         Assert.Equal(new List<string> { "Gr_Bldg_GuardTower 1", "Gr_Bldg_GuardTower 2", "Gr_Bldg_GuardTower 4", "Gr_Bldg_GuardTower 5", "Gr_Bldg_GuardTower 6", "AbstractInfantry 6", "AbstractInfantry 15", "AbstractInfantry 25", "AbstractArcher 6", "AbstractArcher 15", "AbstractArcher 25" }, Matching(@"^Trigger \d+: condition UnitCount player 1 (.+)$"));
         Assert.Equal(11, Matching(@"^Trigger \d+: effect ArmyMove player 4 army \d+ to (Area:Quest_Area_A) attack True$").Count);
         Assert.All(Matching(@"^Trigger \d+: effect ArmyDeploy player 4 army \d+ .+ at (.+)$"), loc => Assert.Contains(loc, new[] { "Area:Player1", "Area:Quest_Area_B" }));
@@ -155,11 +157,11 @@ public class RMScriptTests
     public void AConditionalWaveRunsTheActionOncePerGroupWithThatGroupsTrigger()
     {
         List<int> ActionTriggers = new List<int>();
-        int DeployID = NewScript().UtilsWA_ConditionalSpawnWave(0f, 2, Units(5), 2, 5f, (int TriggerID) =>
+        int DeployID = NewScript().UtilsWA_ConditionalSpawnWave(0f, 2, Units(5), 2, 5f, (int nTriggerID) =>
         {
             // The group's triggers exist by the time the action runs.
-            Assert.Contains(RandomMap.Log, line => line.StartsWith("Trigger " + TriggerID + " Deploy_"));
-            ActionTriggers.Add(TriggerID);
+            Assert.Contains(RandomMap.Log, line => line.StartsWith("Trigger " + nTriggerID + " Deploy_"));
+            ActionTriggers.Add(nTriggerID);
         }, SpawnLocList, TargetLocList);
 
         Assert.Equal(new List<int> { TriggerID("Deploy_1001"), TriggerID("Deploy_1002") }, ActionTriggers);
