@@ -80,12 +80,12 @@ public partial class RMScript : RandomMap
       Constraint predatorForestAvoidance = new ClassDistanceConstraint("predator vs forest", forestClass, 10.0f);
       Constraint berryConstraint = new TypeDistanceConstraint("berry vs berry", "BerryBush", 40.0f);
       Constraint berryForestAvoidance = new ClassDistanceConstraint("berry vs forest", forestClass, 10.0f);
-      Constraint nearShoreConstraint = new TypeDistanceConstraint("fish vs fish", "Resource_Fish", 12.0f);
+      Constraint fishConstraint = new TypeDistanceConstraint("fish vs fish", "Resource_Fish", 12.0f);
       // Unlike the center fish, shore fish must also lie within 6 m of land, keeping them along
       // the lake edge.
       Constraint fishNearShoreConstraint = new TerrainMaxDistanceConstraint("fish Near Shore", "Land", true, 6.0f);
-      Constraint holyStuff = new TypeDistanceConstraint("dangerous vs dangerous", dangerousType, 60.0f);
-      Constraint holyotherStuff = new ClassDistanceConstraint("dangerous vs forest", forestClass, 10.0f);
+      Constraint dangerousConstraint = new TypeDistanceConstraint("dangerous vs dangerous", dangerousType, 60.0f);
+      Constraint dangerousForestAvoidance = new ClassDistanceConstraint("dangerous vs forest", forestClass, 10.0f);
 
       // setup player locations
       RandomMap.SetStatusText("", 0.30f);
@@ -299,46 +299,42 @@ public partial class RMScript : RandomMap
          huntingArea.Place();
       }
 
-    int zebraNum = -1;
-
-      ObjectDef zebra = new ObjectDef("predator");
+      ObjectDef predators = new ObjectDef("predator");
       // The predator group size is drawn once and used for every placed group, between 1 and
       // suggestedPredatorNum.
-      zebraNum = RandomMap.RandInt(1, suggestedPredatorNum);
-      zebra.AddItem(predatorType, zebraNum, 4.0f);
-      zebra.SetMinDistance(0.0f);
-      zebra.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
-      zebra.AddConstraint(playerAvoidance);
-      zebra.AddConstraint(predatorConstraint);
-      zebra.AddConstraint(predatorForestAvoidance);
-      zebra.AddConstraint(questTargetConstraintFar);
+      int predatorNum = RandomMap.RandInt(1, suggestedPredatorNum);
+      predators.AddItem(predatorType, predatorNum, 4.0f);
+      predators.SetMinDistance(0.0f);
+      predators.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
+      predators.AddConstraint(playerAvoidance);
+      predators.AddConstraint(predatorConstraint);
+      predators.AddConstraint(predatorForestAvoidance);
+      predators.AddConstraint(questTargetConstraintFar);
       // Predators must stay 30 m from quest targets, further than the 5 m other resources keep.
-      zebra.PlaceAtLoc(0, 0.5f, 0.5f, (2 * numPlayers));
+      predators.PlaceAtLoc(0, 0.5f, 0.5f, (2 * numPlayers));
 
 
       // place small dangerous animal groups
       int numDangerous = (3 * numPlayers);
 
-      ObjectDef holy = new ObjectDef("dangerous");
-      int tigerNum = suggestedDangerousTypeNum;
-      holy.AddItem(dangerousType, tigerNum, 4.0f);
-      holy.SetMinDistance(0.0f);
-      holy.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
-      holy.AddConstraint(playerAvoidance);
-      holy.AddConstraint(forestWaterAvoidance);
-      holy.AddConstraint(holyStuff);
-      holy.AddConstraint(holyotherStuff);
-      holy.AddConstraint(questTargetConstraint);
+      ObjectDef dangerousAnimals = new ObjectDef("dangerous");
+      dangerousAnimals.AddItem(dangerousType, suggestedDangerousTypeNum, 4.0f);
+      dangerousAnimals.SetMinDistance(0.0f);
+      dangerousAnimals.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
+      dangerousAnimals.AddConstraint(playerAvoidance);
+      dangerousAnimals.AddConstraint(forestWaterAvoidance);
+      dangerousAnimals.AddConstraint(dangerousConstraint);
+      dangerousAnimals.AddConstraint(dangerousForestAvoidance);
+      dangerousAnimals.AddConstraint(questTargetConstraint);
       // Starting at 1 gives 3 * numPlayers - 1 placements of one group each, e.g. 5 groups on
       // Standard and 2 on Small.
       for (int i=1; i<numDangerous; i++)
-         holy.PlaceAtLoc(0, 0.5f, 0.5f, 1);
+         dangerousAnimals.PlaceAtLoc(0, 0.5f, 0.5f, 1);
 
 
-      int numberOfBerryBushes = -1;
       // Berry Bushes near center
       ObjectDef berryBunch = new ObjectDef("BerryBush");
-        numberOfBerryBushes = (3 * numPlayers);
+        int numberOfBerryBushes = (3 * numPlayers);
         berryBunch.AddItem("BerryBush", 4, 3.0f);
       berryBunch.SetMinDistance(0.0f);
       berryBunch.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
@@ -367,7 +363,7 @@ public partial class RMScript : RandomMap
       lakeFishShore.AddItem("Resource_Fish", 1, 0.0f);
       lakeFishShore.SetMinDistance(0.0f);
       lakeFishShore.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
-      lakeFishShore.AddConstraint(nearShoreConstraint);
+      lakeFishShore.AddConstraint(fishConstraint);
       lakeFishShore.AddConstraint(landConstraint);
         lakeFishShore.AddConstraint(fishNearShoreConstraint);
       lakeFishShore.PlaceAtLoc(0, 0.5f, 0.5f, (2 * numPlayers));
@@ -377,7 +373,7 @@ public partial class RMScript : RandomMap
       lakeFishCenter.AddItem("Resource_Fish", 1, 0.0f);
       lakeFishCenter.SetMinDistance(0.0f);
       lakeFishCenter.SetMaxDistance(RandomMap.XFractionToMeters(0.50f));
-      lakeFishCenter.AddConstraint(nearShoreConstraint);
+      lakeFishCenter.AddConstraint(fishConstraint);
       lakeFishCenter.AddConstraint(landConstraint);
       lakeFishCenter.PlaceAtLoc(0, 0.5f, 0.5f, (2 * numPlayers));
 
