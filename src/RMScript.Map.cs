@@ -388,13 +388,13 @@ public partial class RMScript : RandomMap
    // Sets up the conditional attacks on the quest area.
    private void ManagedAttacks()
    {
-      List<string> targetAreaListB = new List<string>();
+      List<string> targetAreaList = new List<string>();
          // Every wave targets only Quest_Area_A; waves come from Player1 or from Quest_Area_B.
-         targetAreaListB.Add(UtilsAH_ConvertAreaToTriggerString("Quest_Area_A"));
+         targetAreaList.Add(UtilsAH_ConvertAreaToTriggerString("Quest_Area_A"));
 
-       List<string> sourcePlayerListC = new List<string>();
-         sourcePlayerListC.Add(UtilsAH_ConvertAreaToTriggerString("Player1"));
-         sourcePlayerListC.Add(UtilsAH_ConvertAreaToTriggerString("Quest_Area_B"));
+       List<string> spawnAreaList = new List<string>();
+         spawnAreaList.Add(UtilsAH_ConvertAreaToTriggerString("Player1"));
+         spawnAreaList.Add(UtilsAH_ConvertAreaToTriggerString("Quest_Area_B"));
 
 
       List<UnitDataSet> InfantryArmyA = new List<UnitDataSet>
@@ -410,11 +410,11 @@ public partial class RMScript : RandomMap
       };
 
       // Towers
-      List<UnitDataSet> Towers1armyM2 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 1)};
-      List<UnitDataSet> Towers2armyM3 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 2)};
-      List<UnitDataSet> Towers4armyM4 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 4)};
-      List<UnitDataSet> Towers5armyM5 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 5)};
-      List<UnitDataSet> Towers6armyM6 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 6)};
+      List<UnitDataSet> towers1 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 1)};
+      List<UnitDataSet> towers2 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 2)};
+      List<UnitDataSet> towers4 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 4)};
+      List<UnitDataSet> towers5 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 5)};
+      List<UnitDataSet> towers6 = new List<UnitDataSet>{new UnitDataSet("Gr_Bldg_GuardTower", 6)};
 
       // Infantry
       List<UnitDataSet> infantryArmy6 = new List<UnitDataSet> {new UnitDataSet("AbstractInfantry", 6)};
@@ -429,21 +429,21 @@ public partial class RMScript : RandomMap
 
       // The first number sets when a wave begins and the eighth number its repeat interval; later
       // tower waves start later and repeat faster, from 75 down to 40.
-      UtilsWA_ConditionalAttackLoop(67.0f, 4, 1, InfantryArmyA, Towers1armyM2, targetAreaListB, sourcePlayerListC, 75.0f, false);
-      UtilsWA_ConditionalAttackLoop(87.0f, 4, 1, InfantryArmyA, Towers2armyM3, targetAreaListB, sourcePlayerListC, 63.0f, false);
-      UtilsWA_ConditionalAttackLoop(127.0f, 4, 1, InfantryArmyB, Towers4armyM4, targetAreaListB, sourcePlayerListC, 51.0f, false);
-      UtilsWA_ConditionalAttackLoop(290.0f, 4, 1, InfantryArmyB, Towers5armyM5, targetAreaListB, sourcePlayerListC, 45.0f, false);
-      UtilsWA_ConditionalAttackLoop(310.0f, 4, 1, InfantryArmyB, Towers6armyM6, targetAreaListB, sourcePlayerListC, 40.0f, false);
+      UtilsWA_ConditionalAttackLoop(67.0f, 4, 1, InfantryArmyA, towers1, targetAreaList, spawnAreaList, 75.0f, false);
+      UtilsWA_ConditionalAttackLoop(87.0f, 4, 1, InfantryArmyA, towers2, targetAreaList, spawnAreaList, 63.0f, false);
+      UtilsWA_ConditionalAttackLoop(127.0f, 4, 1, InfantryArmyB, towers4, targetAreaList, spawnAreaList, 51.0f, false);
+      UtilsWA_ConditionalAttackLoop(290.0f, 4, 1, InfantryArmyB, towers5, targetAreaList, spawnAreaList, 45.0f, false);
+      UtilsWA_ConditionalAttackLoop(310.0f, 4, 1, InfantryArmyB, towers6, targetAreaList, spawnAreaList, 40.0f, false);
 
       // Infantry and archer waves pair a base army with a growing abstract group of 6, 15 or 25
       // units; archer waves start 10 units of time before their infantry counterparts.
-      UtilsWA_ConditionalAttackLoop(127.0f, 4, 1, InfantryArmyA, infantryArmy6, targetAreaListB, sourcePlayerListC, 105.0f, false);
-      UtilsWA_ConditionalAttackLoop(157.0f, 4, 1, InfantryArmyA, infantryArmy15, targetAreaListB, sourcePlayerListC, 93.0f, false);
-      UtilsWA_ConditionalAttackLoop(187.0f, 4, 1, InfantryArmyB, infantryArmy25, targetAreaListB, sourcePlayerListC, 81.0f, false);
+      UtilsWA_ConditionalAttackLoop(127.0f, 4, 1, InfantryArmyA, infantryArmy6, targetAreaList, spawnAreaList, 105.0f, false);
+      UtilsWA_ConditionalAttackLoop(157.0f, 4, 1, InfantryArmyA, infantryArmy15, targetAreaList, spawnAreaList, 93.0f, false);
+      UtilsWA_ConditionalAttackLoop(187.0f, 4, 1, InfantryArmyB, infantryArmy25, targetAreaList, spawnAreaList, 81.0f, false);
 
-      UtilsWA_ConditionalAttackLoop(117.0f, 4, 1, InfantryArmyA, archerArmy6, targetAreaListB, sourcePlayerListC, 105.0f, false);
-      UtilsWA_ConditionalAttackLoop(147.0f, 4, 1, InfantryArmyA, archerArmy15, targetAreaListB, sourcePlayerListC, 93.0f, false);
-      UtilsWA_ConditionalAttackLoop(177.0f, 4, 1, InfantryArmyB, archerArmy25, targetAreaListB, sourcePlayerListC, 81.0f, false);
+      UtilsWA_ConditionalAttackLoop(117.0f, 4, 1, InfantryArmyA, archerArmy6, targetAreaList, spawnAreaList, 105.0f, false);
+      UtilsWA_ConditionalAttackLoop(147.0f, 4, 1, InfantryArmyA, archerArmy15, targetAreaList, spawnAreaList, 93.0f, false);
+      UtilsWA_ConditionalAttackLoop(177.0f, 4, 1, InfantryArmyB, archerArmy25, targetAreaList, spawnAreaList, 81.0f, false);
    }
 
    // Fills the terrain and animal tables, then draws the region and takes its animals.
