@@ -134,8 +134,7 @@ public partial class RMScript : RandomMap
             // The spawn point is re-rolled per group, so groups of one call can start at different
             // locations. SpawnLocList needs at least one entry, since an empty list gives no valid
             // index.
-            int SpawnLocCount = SpawnLocList.Count;
-            int SpawnLocIndex = RandInt(0, SpawnLocCount - 1); // Randomly select the spawn location
+            int SpawnLocIndex = RandInt(0, SpawnLocList.Count - 1); // Randomly select the spawn location
             string SpawnLoc = SpawnLocList[SpawnLocIndex];
 
             LastTrigger = Core_SpawnGroup(DelayOffset, nPlayer, UnitData, SpawnLoc, TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, null, null, null, PredefinedArmyID);
@@ -153,8 +152,7 @@ public partial class RMScript : RandomMap
         for (int i = 0; i < nGroupCount; i++)
         {
             float DelayOffset = nDelay + (nGroupInterval * i);
-            int SpawnLocCount = SpawnLocList.Count;
-            int SpawnLocIndex = RandInt(0, SpawnLocCount - 1); // Randomly select the spawn location
+            int SpawnLocIndex = RandInt(0, SpawnLocList.Count - 1); // Randomly select the spawn location
             string SpawnLoc = SpawnLocList[SpawnLocIndex];
 
             LastTrigger = Core_SpawnGroup(DelayOffset, nPlayer, UnitData, SpawnLoc, TargetLocList, nWaveLoopInterval, bLoopArmyCheck, false, null, null, null, PredefinedArmyID);
@@ -197,15 +195,12 @@ public partial class RMScript : RandomMap
         // The transport is always a single unit of strTransportType. The passengers travel
         // separately in UnitData as DropOffUnitData.
         TransportData.Add(new UnitDataSet(strTransportType, 1));
-        int SpawnLocCount = SpawnLocList.Count;
-        int SpawnLocIndex = RandInt(0, SpawnLocCount - 1); // Randomly select the spawn location
+        int SpawnLocIndex = RandInt(0, SpawnLocList.Count - 1); // Randomly select the spawn location
         string SpawnLoc = SpawnLocList[SpawnLocIndex];
-        int DropOffLocCount = TargetLocList.Count;
         // The last entry of TargetLocList is the drop-off point, so the list must not be empty.
         // The whole list is still passed on as the transport's route.
-        string DropOffLoc = TargetLocList[DropOffLocCount - 1]; // Select the furthest drop off location
-        int AttackLocCount = AttackLocList.Count;
-        int AttackLocIndex = RandInt(0, AttackLocCount - 1); // Randomly select the attack location
+        string DropOffLoc = TargetLocList[TargetLocList.Count - 1]; // Select the furthest drop off location
+        int AttackLocIndex = RandInt(0, AttackLocList.Count - 1); // Randomly select the attack location
         string AttackLoc = AttackLocList[AttackLocIndex];
 
         // Transports spawn one group only, never reuse an army (-1), and never patrol.
@@ -232,8 +227,7 @@ public partial class RMScript : RandomMap
 
     public int UtilsWA_SpawnPatrol(float nDelay, int nPlayer, List<UnitDataSet> UnitData, List<string> SpawnLocList, List<string> PatrolLocList)
     {
-        int SpawnLocCount = SpawnLocList.Count;
-        int SpawnLocIndex = RandInt(0, SpawnLocCount - 1); // Randomly select the spawn location
+        int SpawnLocIndex = RandInt(0, SpawnLocList.Count - 1); // Randomly select the spawn location
         string SpawnLoc = SpawnLocList[SpawnLocIndex];
 
         // A single patrol with no loop interval, which Core_SpawnGroup starts through a DELAY
@@ -268,8 +262,7 @@ public partial class RMScript : RandomMap
         for (int i = 0; i < nGroupCount; i++)
         {
             float DelayOffset = nDelay + (nGroupInterval * i);
-            int SpawnLocCount = SpawnLocList.Count;
-            int SpawnLocIndex = RandInt(0, SpawnLocCount - 1); // Randomly select the spawn location
+            int SpawnLocIndex = RandInt(0, SpawnLocList.Count - 1); // Randomly select the spawn location
             string SpawnLoc = SpawnLocList[SpawnLocIndex];
 
             // Patrol loops always pass true for the loop army check; callers cannot turn it off.
@@ -295,8 +288,7 @@ public partial class RMScript : RandomMap
         for (int i = 0; i < nGroupCount; i++)
         {
             float DelayOffset = nDelay + (nGroupInterval * i);
-            int SpawnLocCount = SpawnLocList.Count;
-            int SpawnLocIndex = RandInt(0, SpawnLocCount - 1); // Randomly select the spawn location
+            int SpawnLocIndex = RandInt(0, SpawnLocList.Count - 1); // Randomly select the spawn location
             string SpawnLoc = SpawnLocList[SpawnLocIndex];
 
             LastTrigger = Core_SpawnGroup(DelayOffset, nPlayer, UnitData, SpawnLoc, PatrolLocList, WaveLoopInterval, true, true, null, null, null, -1);
